@@ -107,6 +107,7 @@ namespace DorteTia.Benutzer
                 if (daten == null)
                 {
                     daten = new Benutzerdaten();                   
+                    NewMessageBox.Benutzer = this.daten;
                 }
             }
 

@@ -18,6 +18,20 @@ namespace Dortetia.Common
 
         private OLDBildInfo() { }
 
+        /// <summary>
+        /// Builds the description from the comma-separated picture list and "key=value" options,
+        /// such as "typ=karte" and "orientation=vertical".
+        /// </summary>
+        public static OLDBildInfo Create(string pictureElement, string[] optionElements)
+        {
+            var result = new OLDBildInfo();
+            result.Pictures = CreatePictureList(pictureElement);
+            var options = CreateOptionsDictionary(optionElements);
+            result.SetOrientation(options);
+            result.SetBildType(options);
+            return result;
+        }
+
         public bool HasPicture
         {
             get
@@ -55,6 +69,22 @@ namespace Dortetia.Common
 
         private void SetBildType(StringDictionary optionDictionary)
         {
+            // A missing or unknown "typ" leaves Unbekannt.
+            if (!optionDictionary.ContainsKey(Typ))
+                return;
+
+            switch (optionDictionary[Typ].ToLowerInvariant())
+            {
+                case Typ_Karte:
+                    this.BildTyp = eBildInfoTyp.Karte;
+                    break;
+                case Typ_Kartenloesung:
+                    this.BildTyp = eBildInfoTyp.Kartenloesung;
+                    break;
+                default:
+                    this.BildTyp = eBildInfoTyp.Unbekannt;
+                    break;
+            }
         }
 
         private void SetOrientation(StringDictionary optionDictionary)

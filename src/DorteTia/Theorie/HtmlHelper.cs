@@ -179,7 +179,7 @@ namespace Dortetia.Theorie
         public static string GetPartFromHtmlWithoutTags(string a_htmlContent, string a_part)
         {
             a_htmlContent = a_htmlContent.ToLower();
-            string searchString = string.Format(" name=\"{0}\"", a_part.TrimStart('#'));                        
+            string searchString = string.Format(" name=\"{0}\"", a_part.TrimStart('#').ToLower());                        
 
             int pos = a_htmlContent.IndexOf(searchString) + searchString.Length;
             StringBuilder builder = new StringBuilder();

@@ -1,0 +1,64 @@
+/*
+ * Writes the recordings of a catalogue as MP3 files, one a question: the question (with its
+ * number announcement when asked for), a pause, the answer announcement and the answer, and a
+ * second pause. The parts are joined as FLPlayer joins them for playing.
+ */
+using System.IO;
+using System.Windows;
+using Dortetia.Common.Fragen;
+
+namespace Dortetia.Common.Audio
+{
+    public class AudioExporter
+    {
+        private readonly FragenKatalog katalog;
+        private readonly Window window;
+
+        /// <summary>
+        /// With a window, the MP3 conversion runs on its dispatcher; null converts on the calling
+        /// thread.
+        /// </summary>
+        public AudioExporter(FragenKatalog katalog, Window window)
+        {
+            this.katalog = katalog;
+            this.window = window;
+        }
+
+        public bool PlayQNumber { get; set; }
+
+        /// <summary>
+        /// Seconds of silence after the question.
+        /// </summary>
+        public int PauseAfterQ { get; set; }
+
+        /// <summary>
+        /// Seconds of silence after the answer.
+        /// </summary>
+        public int PauseAfterA { get; set; }
+
+        /// <summary>
+        /// Questions without both a question and an answer recording are left out. Each file is
+        /// named by the question's four-digit number, 0007.mp3 for question 7.
+        /// </summary>
+        public void Export(string folder)
+        {
+            foreach (IFrageBase frage in this.katalog.AlleFragen)
+            {
+                AudioSupport audio = frage.SprachAusgabe;
+                if (audio == null || !audio.IsAllAvailable)
+                    continue;
+
+                AudioObject frageAudio = AudioConverter.AppendPause(FLPlayer.GetQuestionAudio(audio, this.PlayQNumber), this.PauseAfterQ);
+                AudioObject antwortAudio = AudioConverter.AppendPause(FLPlayer.GetAnswerAudio(audio, true), this.PauseAfterA);
+                AudioObject mp3 = AudioConverter.GetMp3AudioFromPcm16Bit(AudioConverter.Append(frageAudio, antwortAudio), this.window);
+                if (mp3 == null)
+                    continue;
+
+                string nummer = frage.Nummer.ToString("D4");
+                string filePath = Path.Combine(folder, nummer + ".mp3");
+                File.WriteAllBytes(filePath, mp3.Data);
+                AudioConverter.WriteId3TagToMp3File(filePath, "Frage " + nummer);
+            }
+        }
+    }
+}
