@@ -33,10 +33,10 @@ namespace DorteTia.Tests
             Assert.Equal("Große Fahrt", HtmlHelper.GetHtmlWithoutTags("<p>Gro&szlig;e <b>Fahrt</b></p>"));
 
             string datei = Path.GetTempFileName();
-            File.WriteAllText(datei, "<html>\n<h1>M&auml;rz</h1>\n<p>Text</p>\n</html>");
+            File.WriteAllText(datei, "<h1>M&auml;rz</h1>\n<p>Man muss\nbremsen</p>");
             try
             {
-                Assert.Equal("MärzText", HtmlHelper.GetHtmlFileWithoutTags(datei));
+                Assert.Equal("März\nMan muss\nbremsen", HtmlHelper.GetHtmlFileWithoutTags(datei));
             }
             finally
             {
@@ -49,6 +49,17 @@ namespace DorteTia.Tests
         {
             string html = "<h2>Eins</h2><p>Erster</p><a name=\"Teil2\"></a><p>Zweiter <b>Teil</b></p><h2>Drei</h2><p>Dritter</p>";
             Assert.Equal("zweiter teil", HtmlHelper.GetPartFromHtmlWithoutTags(html, "#Teil2"));
+
+            string datei = Path.GetTempFileName();
+            File.WriteAllText(datei, html);
+            try
+            {
+                Assert.Equal("zweiter teil", HtmlHelper.GetHtmlFilePartWithoutTags(datei, "#Teil2"));
+            }
+            finally
+            {
+                File.Delete(datei);
+            }
         }
 
         [Fact]

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CommonLib.Generics;
-using Dortetia.Common;
+using CommonLib.Shared;
 using DorteTia.Benutzer;
 using Xunit;
 
@@ -144,9 +144,10 @@ namespace DorteTia.Tests
         }
 
         [Fact]
-        public void ShowDemoMessageBox_shows_the_demo_text()
+        public void ShowDemoMessageBox_shows_the_demo_text_with_the_product_title()
         {
             string text = null;
+            DiagnosticInfo.ProductTitleByDesign = "Führerschein";
             Beantworte(
                 () =>
                 {
@@ -161,8 +162,8 @@ namespace DorteTia.Tests
                 out Form dialog);
 
             Assert.Equal("Willkommen zur Demo", dialog.Text);
-            Assert.StartsWith("Willkommen zum Fragenlernprogramm", text);
-            Assert.Equal(CommonLibRes.Ids_DemoInfoText, text);
+            Assert.StartsWith("Willkommen zum Fragenlernprogramm Führerschein", text);
+            Assert.DoesNotContain("{0}", text);
         }
     }
 }

@@ -94,7 +94,7 @@ namespace CommonLib.Generics
 		/// </summary>
 		public static void ShowDemoMessageBox()
 		{
-			InternalMessageBox box = new InternalMessageBox(CommonLibRes.Ids_DemoInfoText, CommonLibRes.Ids_DemoInfoTitel, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			InternalMessageBox box = new InternalMessageBox(string.Format(CommonLibRes.Ids_DemoInfoText, DiagnosticInfo.ProductTitleByDesign), CommonLibRes.Ids_DemoInfoTitel, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			box.Show();
 		}
 	}

@@ -64,29 +64,8 @@ namespace Dortetia.Theorie
 
         public static string GetHtmlFileWithoutTags(string a_filename)
         {
-            StringBuilder builder = new StringBuilder();
-            bool insideTag = false;
-
             using (StreamReader reader = new StreamReader(a_filename))
-            {
-                while (!reader.EndOfStream)
-                {
-                    string line = reader.ReadLine();
-                    
-                    foreach (char ch in line)
-                    {
-                        if (ch == '<')
-                            insideTag = true;
-                        else if (ch == '>')
-                            insideTag = false;
-                        else if (!insideTag)
-                            builder.Append(ch);
-                    }
-                }
-            }
-
-            ReplaceUmlauteBack(builder);
-            return builder.ToString();
+                return GetHtmlWithoutTags(reader.ReadToEnd());
         }
 
         public static string GetHtmlWithoutTags(string a_html)
@@ -132,29 +111,7 @@ namespace Dortetia.Theorie
 
         public static string GetHtmlFilePartWithoutTags(string a_filename, string a_part)
         {
-            StringBuilder builder = new StringBuilder();
-            bool insideTag = false;
-
-            using (StreamReader reader = new StreamReader(a_filename))
-            {
-                while (!reader.EndOfStream)
-                {
-                    string line = reader.ReadLine();
-
-                    foreach (char ch in line)
-                    {
-                        if (ch == '<')
-                            insideTag = true;
-                        else if (ch == '>')
-                            insideTag = false;
-                        else if (!insideTag)
-                            builder.Append(ch);
-                    }
-                }
-            }
-
-            ReplaceUmlauteBack(builder);
-            return builder.ToString();
+            return GetPartFromHtmlWithoutTags(GetHtmlFileContent(a_filename), a_part);
         }
 
         public static string ConvertLinkSource(string a_linksource, bool useBrowserCompatibility)

@@ -45,7 +45,7 @@ namespace Dortetia.Common.Helper
             }
             // Without an end tag, formatting runs to the end of the run.
             if (end == null)
-                end = new System.Windows.Documents.TextRange(start.End, text.ContentEnd);
+                end = new System.Windows.Documents.TextRange(text.ContentEnd, text.ContentEnd);
 
             // Tags are blanked in place; for a sub-run they are removed from the original run too,
             // so they do not remain there.
@@ -56,7 +56,9 @@ namespace Dortetia.Common.Helper
                 var originalStart = FindWordFromPosition(originalText.ContentStart, TagStart);
                 var originalEnd = FindWordFromPosition(originalText.ContentStart, TagEnd);
 
-                originalStart.Text = originalEnd.Text = string.Empty;
+                originalStart.Text = string.Empty;
+                if (originalEnd != null)
+                    originalEnd.Text = string.Empty;
             }
 
             // The ranges are taken after the tags have been blanked, so no piece contains tag

@@ -26,8 +26,8 @@ namespace Dortetia.Common.Helper
         #region Method: InterpretHtmlTags
 
         /// <summary>
-        /// Each tag found splits the run, and every piece is processed again so nested or repeated
-        /// tags are also formatted.
+        /// The first tag found splits the run, and every piece is processed again so nested or
+        /// repeated tags are also formatted.
         /// </summary>
         public static List<Run> InterpretHtmlTags(Run text, Run originalText, WpfFont referenz)
         {
@@ -41,6 +41,7 @@ namespace Dortetia.Common.Helper
                     {
                         result.AddRange(InterpretHtmlTags(item, originalText, referenz));
                     }
+                    break;
                 }
             }
 
