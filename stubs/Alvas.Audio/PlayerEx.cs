@@ -47,7 +47,7 @@ namespace Alvas.Audio
         private readonly object sync = new object();
         private readonly MemoryStream data = new MemoryStream();
         private WaveFormat format;
-        private Timer timer;
+        private ManualResetEvent timer;
         private DateTime playStarted;
         private TimeSpan remaining;
         private int leftVolume = ushort.MaxValue;
@@ -137,22 +137,30 @@ namespace Alvas.Audio
             this.State = DeviceState.Playing;
             this.playStarted = DateTime.UtcNow;
             TimeSpan due = this.remaining > TimeSpan.Zero ? this.remaining : TimeSpan.Zero;
-            Timer started = null;
-            started = new Timer(_ => this.OnPlayedToEnd(started), null, Timeout.Infinite, Timeout.Infinite);
+            // Like a sound device's own callback, the end is reported from a thread of its own, so a
+            // busy thread pool cannot hold it back.
+            ManualResetEvent started = new ManualResetEvent(false);
             this.timer = started;
-            started.Change(due, Timeout.InfiniteTimeSpan);
+            new Thread(() =>
+            {
+                using (started)
+                {
+                    if (!started.WaitOne(due))
+                        this.OnPlayedToEnd(started);
+                }
+            }) { IsBackground = true }.Start();
         }
 
         private void StopTimer()
         {
-            this.timer?.Dispose();
+            this.timer?.Set();
             this.timer = null;
         }
 
         /// <summary>
         /// A timer that was stopped or replaced in the meantime reports nothing.
         /// </summary>
-        private void OnPlayedToEnd(Timer elapsed)
+        private void OnPlayedToEnd(ManualResetEvent elapsed)
         {
             lock (this.sync)
             {
