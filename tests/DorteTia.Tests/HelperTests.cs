@@ -19,6 +19,23 @@ namespace DorteTia.Tests
 {
     public class HtmlHelperTests
     {
+        /// <summary>
+        /// Writes the html to a file of its own, reads it back with lesen and deletes the file.
+        /// </summary>
+        private static string AusDatei(string html, Func<string, string> lesen)
+        {
+            string datei = Path.GetTempFileName();
+            File.WriteAllText(datei, html);
+            try
+            {
+                return lesen(datei);
+            }
+            finally
+            {
+                File.Delete(datei);
+            }
+        }
+
         [Fact]
         public void Umlauts_are_replaced_by_entities_and_back()
         {
@@ -31,17 +48,7 @@ namespace DorteTia.Tests
         public void Tags_are_stripped_from_text_and_from_a_file()
         {
             Assert.Equal("Große Fahrt", HtmlHelper.GetHtmlWithoutTags("<p>Gro&szlig;e <b>Fahrt</b></p>"));
-
-            string datei = Path.GetTempFileName();
-            File.WriteAllText(datei, "<h1>M&auml;rz</h1>\n<p>Man muss\nbremsen</p>");
-            try
-            {
-                Assert.Equal("März\nMan muss\nbremsen", HtmlHelper.GetHtmlFileWithoutTags(datei));
-            }
-            finally
-            {
-                File.Delete(datei);
-            }
+            Assert.Equal("März\nMan muss\nbremsen", AusDatei("<h1>M&auml;rz</h1>\n<p>Man muss\nbremsen</p>", HtmlHelper.GetHtmlFileWithoutTags));
         }
 
         [Fact]
@@ -49,17 +56,7 @@ namespace DorteTia.Tests
         {
             string html = "<h2>Eins</h2><p>Erster</p><a name=\"Teil2\"></a><p>Zweiter <b>Teil</b></p><h2>Drei</h2><p>Dritter</p>";
             Assert.Equal("zweiter teil", HtmlHelper.GetPartFromHtmlWithoutTags(html, "#Teil2"));
-
-            string datei = Path.GetTempFileName();
-            File.WriteAllText(datei, html);
-            try
-            {
-                Assert.Equal("zweiter teil", HtmlHelper.GetHtmlFilePartWithoutTags(datei, "#Teil2"));
-            }
-            finally
-            {
-                File.Delete(datei);
-            }
+            Assert.Equal("zweiter teil", AusDatei(html, datei => HtmlHelper.GetHtmlFilePartWithoutTags(datei, "#Teil2")));
         }
 
         [Fact]
