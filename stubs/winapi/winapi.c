@@ -4,7 +4,6 @@
  * the value of the environment variable WINAPI_SCREEN_DPI; its physical size follows from that
  * DPI. There are no windows: nothing is minimised, brought to the front or sent a message.
  */
-#include <dlfcn.h>
 #include <stdint.h>
 #include <stdlib.h>
 
@@ -36,20 +35,6 @@ void *CreateDC(const char *driver, const char *device, const char *output, void 
 int DeleteDC(void *hdc)
 {
     return 1;
-}
-
-int ReleaseDC(void *hwnd, void *hdc)
-{
-    typedef int (*release_dc)(void *graphics, void *hdc);
-    void *gdiplus;
-    release_dc release;
-
-    if (hdc == NULL || hdc == &screen_dc)
-        return 1;
-
-    gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY | RTLD_NOLOAD);
-    release = gdiplus ? (release_dc)dlsym(gdiplus, "GdipReleaseDC") : NULL;
-    return release != NULL && release(hdc, hdc) == 0;
 }
 
 int GetDeviceCaps(void *hdc, int index)

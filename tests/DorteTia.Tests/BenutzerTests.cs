@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using CommonLib.Generics;
 using DorteTia.Auswahldefinition;
@@ -40,6 +41,13 @@ namespace DorteTia.Tests
             Assert.Equal(eKenntnisstand.Gut, neu.Benutzerdaten.GetFragenInfo(7).GetKentnisstand());
             Assert.Equal(1, neu.Benutzerdaten.GetFragenInfo(7).AbfragenAnzahl);
             Assert.Same(neu.Benutzerdaten, NewMessageBox.Benutzer);
+
+            // A user file of an older version holds no dictionary for the keyed data.
+            typeof(Benutzerdaten).GetField("dictDaten", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(neu.Benutzerdaten, null);
+            Assert.True(neu.Speichern(false));
+            Assert.True(neu.Laden("anna", false));
+            neu.Benutzerdaten.SaveDaten("Farbe", "rot");
+            Assert.Equal("rot", neu.Benutzerdaten.GetDaten<string>("Farbe"));
         }
 
         [Fact]
@@ -81,6 +89,7 @@ namespace DorteTia.Tests
 
             bool gespeichert = true;
             string meldung = null;
+            bool mitIcon = false;
             MessageBoxTests.Beantworte(
                 () =>
                 {
@@ -90,6 +99,7 @@ namespace DorteTia.Tests
                 form =>
                 {
                     meldung = MessageBoxTests.Control<Label>(form, "labelMessage").Text;
+                    mitIcon = MessageBoxTests.Control<PictureBox>(form, "pbIcon").Image != null;
                     MessageBoxTests.Control<Button>(form, "dbtnOK").PerformClick();
                 },
                 out Form dialog);
@@ -97,7 +107,7 @@ namespace DorteTia.Tests
             Assert.False(gespeichert);
             Assert.Equal("Fehler", dialog.Text);
             Assert.False(string.IsNullOrEmpty(meldung));
-            Assert.NotNull(MessageBoxTests.Control<PictureBox>(dialog, "pbIcon").Image);
+            Assert.True(mitIcon);
         }
 
         [Fact]

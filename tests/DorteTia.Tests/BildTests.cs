@@ -42,7 +42,9 @@ namespace DorteTia.Tests
         [Fact]
         public void An_encrypted_picture_is_refused()
         {
-            Assert.Throws<NotSupportedException>(() => new BildFile("karte.enc").CreateImage());
+            string datei = Path.Combine(Path.GetTempPath(), "karte.enc");
+            File.WriteAllText(datei, "verschlüsselt");
+            Assert.Throws<NotSupportedException>(() => new BildFile(datei).CreateImage());
         }
 
         [Fact]

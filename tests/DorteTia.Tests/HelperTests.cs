@@ -57,6 +57,7 @@ namespace DorteTia.Tests
             string html = "<h2>Eins</h2><p>Erster</p><a name=\"Teil2\"></a><p>Zweiter <b>Teil</b></p><h2>Drei</h2><p>Dritter</p>";
             Assert.Equal("zweiter teil", HtmlHelper.GetPartFromHtmlWithoutTags(html, "#Teil2"));
             Assert.Equal("zweiter teil", AusDatei(html, datei => HtmlHelper.GetHtmlFilePartWithoutTags(datei, "#Teil2")));
+            Assert.Equal(string.Empty, HtmlHelper.GetPartFromHtmlWithoutTags(html, "#Fehlt"));
         }
 
         [Fact]
@@ -89,6 +90,13 @@ namespace DorteTia.Tests
             JallerixRegistry.HKCU.SetEntry(name, "Wert");
             Assert.True(JallerixRegistry.HKCU.ExistsEntry(name));
             Assert.Equal("Wert", JallerixRegistry.HKCU.ReadEntry(name));
+
+            using (JallerixRegistry registry = JallerixRegistry.HKCU)
+            {
+                Assert.Equal("Wert", registry.ReadEntry(name));
+                registry.SetEntry(name, "Neu");
+                Assert.Equal("Neu", registry.ReadEntry(name));
+            }
         }
 
         [Fact]
@@ -190,6 +198,7 @@ namespace DorteTia.Tests
             Assert.Equal(eKenntnisstand.GehtSo, zeile.GetData("Stand", eKenntnisstand.Unbekannt));
             Assert.Equal(eKenntnisstand.Unbekannt, zeile.GetData("Text", eKenntnisstand.Unbekannt));
             Assert.Equal(7, zeile.GetData("Zahl", 7));
+            Assert.Equal("leer", zeile.GetData("Zahl", "leer"));
         }
 
         [Fact]

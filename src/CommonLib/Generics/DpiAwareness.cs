@@ -74,7 +74,7 @@ namespace CommonLib.Generics
 				{
 					IntPtr desktop = graphics.GetHdc();
 					dpiCache = GetDeviceCaps(desktop, DeviceCap.LOGPIXELSY);
-					ReleaseDC(IntPtr.Zero, desktop);
+					graphics.ReleaseHdc(desktop);
 				}
 
 				return dpiCache;

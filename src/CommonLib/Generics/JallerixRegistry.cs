@@ -45,18 +45,22 @@ namespace CommonLib.Generics
       return Open(true);
     }
 
+    /// <summary>
+    /// Opens the key anew on each call, in the mode asked for: the callers dispose the key they get.
+    /// </summary>
     private RegistryKey Open(bool write)
     {
-      if (_loadedKey == null)
+      if (_hive == RegistryHive.CurrentUser)
       {
-        if (_hive == RegistryHive.CurrentUser)
-        {
-            _loadedKey = Registry.CurrentUser.OpenSubKey(BASEKEY, write);
-            if (_loadedKey == null)
-              _loadedKey = Registry.CurrentUser.CreateSubKey(BASEKEY);
-        }
-        else
-            _loadedKey = Registry.LocalMachine.OpenSubKey(BASEKEY, write);
+          _loadedKey = Registry.CurrentUser.OpenSubKey(BASEKEY, write);
+          if (_loadedKey == null)
+            _loadedKey = Registry.CurrentUser.CreateSubKey(BASEKEY);
+      }
+      else
+      {
+          _loadedKey = Registry.LocalMachine.OpenSubKey(BASEKEY, write);
+          if (_loadedKey == null && write)
+            _loadedKey = Registry.LocalMachine.CreateSubKey(BASEKEY);
       }
       return _loadedKey;
     }

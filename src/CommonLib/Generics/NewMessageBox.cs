@@ -14,7 +14,10 @@ namespace CommonLib.Generics
 
 		public static DialogResult Show(string message, string titel, MessageBoxButtons btn, MessageBoxIcon icon, object parent = null)
 		{
-			return ShowBox(new InternalMessageBox(message, titel, btn, icon), parent);
+			using (InternalMessageBox box = new InternalMessageBox(message, titel, btn, icon))
+			{
+				return ShowBox(box, parent);
+			}
 		}
 
 		private static DialogResult ShowBox(InternalMessageBox box, object parent = null)
@@ -62,7 +65,10 @@ namespace CommonLib.Generics
 					// wenn die MessageBox noch nicht unterdrückt wurde, Meldung ausgeben
 					|| (Benutzer.GetDaten<DialogResult>($"SHOW_AGAIN_{boxName}", DialogResult.Cancel) == DialogResult.Cancel))
 				{
-					return ShowBox(new InternalMessageBox(message, titel, btn, icon, boxName), null);
+					using (InternalMessageBox box = new InternalMessageBox(message, titel, btn, icon, boxName))
+					{
+						return ShowBox(box, null);
+					}
 				}
 				else
 				{
@@ -71,17 +77,21 @@ namespace CommonLib.Generics
 			}
 			catch
 			{ }
-			return DialogResult.Cancel;
+			// Without a readable choice the message is shown all the same.
+			return Show(message, titel, btn, icon);
 		}
 
 		public static DialogResult Show_ScreenCenter(string message, string titel, MessageBoxButtons btn, MessageBoxIcon icon)
 		{
-			return new InternalMessageBox(message, titel, btn, icon)
+			using (InternalMessageBox box = new InternalMessageBox(message, titel, btn, icon)
 			{
 				ShowInTaskbar = true,
 				StartPosition = FormStartPosition.CenterScreen,
 				TopMost = true
-			}.Show(null);
+			})
+			{
+				return box.Show(null);
+			}
 		}
 
 		public static Bitmap SeparatorBlau
@@ -94,8 +104,10 @@ namespace CommonLib.Generics
 		/// </summary>
 		public static void ShowDemoMessageBox()
 		{
-			InternalMessageBox box = new InternalMessageBox(string.Format(CommonLibRes.Ids_DemoInfoText, DiagnosticInfo.ProductTitleByDesign), CommonLibRes.Ids_DemoInfoTitel, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-			box.Show();
+			using (InternalMessageBox box = new InternalMessageBox(string.Format(CommonLibRes.Ids_DemoInfoText, DiagnosticInfo.ProductTitleByDesign), CommonLibRes.Ids_DemoInfoTitel, MessageBoxButtons.OK, MessageBoxIcon.Asterisk))
+			{
+				box.Show();
+			}
 		}
 	}
 }

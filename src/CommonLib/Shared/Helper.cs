@@ -113,9 +113,10 @@ namespace CommonLib.Shared
                     {
                         if (killTheDouble)
                         {
-                            // Failures to kill are swallowed so the loop goes on; the window
-                            // handle of a killed process is still read afterwards.
+                            // Failures to kill are swallowed so the loop goes on; a killed
+                            // process has no window left to bring to the front.
                             t.Kill();
+                            continue;
                         }
                     }
                     catch { }
@@ -357,6 +358,7 @@ namespace CommonLib.Shared
                 // If the NDP key does not exist, OpenSubKey returns null and this call throws, so
                 // the catch message is returned instead of a list.
                 string[] subkeys = rkeyInstalled.GetSubKeyNames();
+                rkeyInstalled.Close();
                 foreach (var t in subkeys)
                 {
                     // Only subkeys starting with "v" are version entries, e.g. "v2.0.50727; v4; ";

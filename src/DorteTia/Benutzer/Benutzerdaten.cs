@@ -118,6 +118,8 @@ namespace DorteTia.Benutzer
                 this.pruefungen = new Dictionary<int, FragenInfo>();
             if (this.fragen == null)
                 this.fragen = new Dictionary<int, FragenInfo>();
+            if (this.dictDaten == null)
+                this.dictDaten = new Dictionary<string, object>();
         }
     }
 }

@@ -10,10 +10,11 @@ namespace Dortetia.Common
     public class BildInfo : IDisposable
     {
         /// <summary>
-        /// A cache shared by all instances and keyed by Id. Only positive Ids are cached, and the
-        /// first image added for an Id stays.
+        /// A cache shared by all instances and keyed by Id and picture file, since the separated
+        /// part images of one Id each show a file of their own. Only positive Ids are cached, and
+        /// the first image added for a key stays.
         /// </summary>
-        private static readonly Dictionary<int, BitmapImage> GlobalImages = new Dictionary<int, BitmapImage>();
+        private static readonly Dictionary<Tuple<int, string>, BitmapImage> GlobalImages = new Dictionary<Tuple<int, string>, BitmapImage>();
 
         private BitmapImage image;
 
@@ -79,7 +80,8 @@ namespace Dortetia.Common
                 try
                 {
                     BitmapImage bitmapImage;
-                    if (this.Id > 0 && GlobalImages.TryGetValue(this.Id, out bitmapImage))
+                    var key = Tuple.Create(this.Id, this.Datei?.FilePath);
+                    if (this.Id > 0 && GlobalImages.TryGetValue(key, out bitmapImage))
                     {
                         this.image = bitmapImage;
                     }
@@ -91,9 +93,9 @@ namespace Dortetia.Common
                         // and can be used from other threads.
                         this.image.Freeze();
 
-                        if (this.Id > 0 && !GlobalImages.ContainsKey(this.Id))
+                        if (this.Id > 0 && !GlobalImages.ContainsKey(key))
                         {
-                            GlobalImages.Add(this.Id, this.image);
+                            GlobalImages.Add(key, this.image);
                         }
                     }
                 }
@@ -105,7 +107,7 @@ namespace Dortetia.Common
                 {
                     // The placeholder is kept only on this instance and is never added to the
                     // shared cache.
-                    this.image = new BitmapImage(new Uri(@"pack://application:,,/FLDesign;component/CentralDesign/Images/DummyBild.png"));
+                    this.image = new BitmapImage(new Uri(@"pack://application:,,,/FLDesign;component/CentralDesign/Images/DummyBild.png"));
                 }
 
                 return this.image;

@@ -164,7 +164,10 @@ namespace Dortetia.Common
             {
                 if (EncryptionHelper.IsEncryptedFilename(this.FilePath))
                 {
-                    return BildInfoHelper.ConvertImage2BitmapImage(EncryptionHelper.DecryptImage(this.FilePath));
+                    using (Image frImage = EncryptionHelper.DecryptImage(this.FilePath))
+                    {
+                        return BildInfoHelper.ConvertImage2BitmapImage(frImage);
+                    }
                 }
 
                 return BildInfoHelper.LoadBitmapImage(this.FilePath);

@@ -64,6 +64,7 @@ namespace Dortetia.Database
                             return result + postfix;
                         }
                     }
+                    result = string.Empty;
                 }
                 catch (Exception)
                 {

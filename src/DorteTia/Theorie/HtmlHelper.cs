@@ -138,7 +138,10 @@ namespace Dortetia.Theorie
             a_htmlContent = a_htmlContent.ToLower();
             string searchString = string.Format(" name=\"{0}\"", a_part.TrimStart('#').ToLower());                        
 
-            int pos = a_htmlContent.IndexOf(searchString) + searchString.Length;
+            int pos = a_htmlContent.IndexOf(searchString);
+            if (pos < 0)
+                return string.Empty;
+            pos += searchString.Length;
             StringBuilder builder = new StringBuilder();
             bool insideTag = true;
 

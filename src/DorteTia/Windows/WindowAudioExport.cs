@@ -62,8 +62,10 @@ namespace Dortetia.Windows
         {
             if (katalog != null)
             {
-                var window = new WindowAudioExport(katalog);
-                return window.ShowDialog();
+                using (var window = new WindowAudioExport(katalog))
+                {
+                    return window.ShowDialog();
+                }
             }
 
             return DialogResult.Abort;
@@ -97,16 +99,19 @@ namespace Dortetia.Windows
 
         private void btnExport_Click(object sender, EventArgs e)
         {
-            var dlg = new FolderBrowserDialog
+            using (var dlg = new FolderBrowserDialog
                           {
                               ShowNewFolderButton = true
-                          };
-            if (dlg.ShowDialog() == DialogResult.OK)
+                          })
             {
-                // The checkbox has no change handler, so its state is copied again here at export
-                // time.
-                this.Exporter.PlayQNumber = this.cbPlayNumber.Checked;
-                this.Exporter.Export(dlg.SelectedPath);
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    // The checkboxes have no change handler, so their state is copied here at
+                    // export time.
+                    this.Exporter.PlayQNumber = this.cbPlayNumber.Checked;
+                    this.Exporter.AsSingleFile = this.cbAsSingleFile.Checked;
+                    this.Exporter.Export(dlg.SelectedPath);
+                }
             }
         }
 

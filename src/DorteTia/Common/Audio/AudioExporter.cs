@@ -1,7 +1,8 @@
 /*
- * Writes the recordings of a catalogue as MP3 files, one a question: the question (with its
- * number announcement when asked for), a pause, the answer announcement and the answer, and a
- * second pause. The parts are joined as FLPlayer joins them for playing.
+ * Writes the recordings of a catalogue as MP3 files, one a question or, when asked for, one for
+ * the question and one for the answer: the question (with its number announcement when asked
+ * for), a pause, the answer announcement and the answer, and a second pause. The parts are joined
+ * as FLPlayer joins them for playing.
  */
 using System.IO;
 using System.Windows;
@@ -37,8 +38,15 @@ namespace Dortetia.Common.Audio
         public int PauseAfterA { get; set; }
 
         /// <summary>
+        /// True (the default) writes question and answer into one file; false writes each into a
+        /// file of its own.
+        /// </summary>
+        public bool AsSingleFile { get; set; } = true;
+
+        /// <summary>
         /// Questions without both a question and an answer recording are left out. Each file is
-        /// named by the question's four-digit number, 0007.mp3 for question 7.
+        /// named by the question's four-digit number, 0007.mp3 for question 7; as separate files,
+        /// 0007_1.mp3 holds the question and 0007_2.mp3 the answer.
         /// </summary>
         public void Export(string folder)
         {
@@ -50,15 +58,30 @@ namespace Dortetia.Common.Audio
 
                 AudioObject frageAudio = AudioConverter.AppendPause(FLPlayer.GetQuestionAudio(audio, this.PlayQNumber), this.PauseAfterQ);
                 AudioObject antwortAudio = AudioConverter.AppendPause(FLPlayer.GetAnswerAudio(audio, true), this.PauseAfterA);
-                AudioObject mp3 = AudioConverter.GetMp3AudioFromPcm16Bit(AudioConverter.Append(frageAudio, antwortAudio), this.window);
-                if (mp3 == null)
-                    continue;
-
                 string nummer = frage.Nummer.ToString("D4");
-                string filePath = Path.Combine(folder, nummer + ".mp3");
-                File.WriteAllBytes(filePath, mp3.Data);
-                AudioConverter.WriteId3TagToMp3File(filePath, "Frage " + nummer);
+                if (this.AsSingleFile)
+                {
+                    this.WriteMp3(Path.Combine(folder, nummer + ".mp3"), AudioConverter.Append(frageAudio, antwortAudio), "Frage " + nummer);
+                }
+                else
+                {
+                    this.WriteMp3(Path.Combine(folder, nummer + "_1.mp3"), frageAudio, "Frage " + nummer);
+                    this.WriteMp3(Path.Combine(folder, nummer + "_2.mp3"), antwortAudio, "Antwort " + nummer);
+                }
             }
+        }
+
+        /// <summary>
+        /// Nothing is written when the conversion fails.
+        /// </summary>
+        private void WriteMp3(string filePath, AudioObject audioPcm16, string mp3Titel)
+        {
+            AudioObject mp3 = AudioConverter.GetMp3AudioFromPcm16Bit(audioPcm16, this.window);
+            if (mp3 == null)
+                return;
+
+            File.WriteAllBytes(filePath, mp3.Data);
+            AudioConverter.WriteId3TagToMp3File(filePath, mp3Titel);
         }
     }
 }

@@ -30,9 +30,11 @@ namespace Dortetia.Common.Generics
             {
                 if (!NewState)
                 {
-                    // The bitmap is reloaded from the URI text of the current Source, so Source
-                    // must have been set from a loadable URI.
-                    BitmapImage originalSource = new BitmapImage(new Uri(AutoGreyableImage.Source.ToString()));
+                    // The current Source is converted as it is, whether it came from a URI or a
+                    // stream; without a bitmap there is nothing to grey.
+                    BitmapSource originalSource = AutoGreyableImage.Source as BitmapSource;
+                    if (originalSource == null)
+                        return;
 
                     AutoGreyableImage.Source = new FormatConvertedBitmap(originalSource, PixelFormats.Gray32Float, null, 0);
                     // Gray32Float has no alpha channel, so the original image serves as opacity
@@ -42,8 +44,10 @@ namespace Dortetia.Common.Generics
                 else
                 {
                     // The original is recovered from the FormatConvertedBitmap that was set when
-                    // the control was disabled.
-                    AutoGreyableImage.Source = ((FormatConvertedBitmap)AutoGreyableImage.Source).Source;
+                    // the control was disabled; a Source set since then is kept.
+                    FormatConvertedBitmap greySource = AutoGreyableImage.Source as FormatConvertedBitmap;
+                    if (greySource != null)
+                        AutoGreyableImage.Source = greySource.Source;
                     AutoGreyableImage.OpacityMask = null;
                 }
             }

@@ -57,20 +57,20 @@ namespace Dortetia.Common.Generics
         public Font OldFormat { get; set; }
 
         /// <summary>
-        /// Only a weight of exactly Bold maps to bold. Example: an italic, Bold WPF font of size 12
-        /// becomes a drawing font with Italic | Bold and an em size of 12. The size number is
-        /// passed through unchanged.
+        /// Only a weight of exactly Bold maps to bold. Example: an italic, Bold WPF font of size 16
+        /// becomes a drawing font with Italic | Bold and an em size of 12 points. The size is
+        /// converted from WPF units (1/96 inch) to points (1/72 inch).
         /// </summary>
         public Font ToOldFormat()
         {
             var style = WpfFontStyle == FontStyles.Italic ? System.Drawing.FontStyle.Italic : System.Drawing.FontStyle.Regular;
             style |= WpfFontWeight == FontWeights.Bold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular;
-            return new Font(WpfFontFamily.ToString(), (float)FontSize, style);
+            return new Font(WpfFontFamily.ToString(), (float)(FontSize * 72 / 96), style);
         }
 
         /// <summary>
-        /// Underline and strikeout of the source font are not carried over, and font.Size is copied
-        /// as is.
+        /// Underline and strikeout of the source font are not carried over, and the size in points
+        /// is converted to WPF units: 12 points give 16.
         /// </summary>
         private void InitFromOldFormat(Font font)
         {
@@ -78,7 +78,7 @@ namespace Dortetia.Common.Generics
             WpfFontFamily = new FontFamily(font.Name);
             WpfFontStyle = font.Italic ? FontStyles.Italic : FontStyles.Normal;
             WpfFontWeight = font.Bold ? FontWeights.Bold : FontWeights.Normal;
-            FontSize = font.Size;
+            FontSize = font.SizeInPoints * 96 / 72;
         }
 
         public void SetFontTo(Control ctrl)

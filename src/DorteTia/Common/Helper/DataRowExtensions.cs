@@ -93,11 +93,13 @@ namespace Dortetia.Common.Helper
         /// <typeparam name="T">Must be a type of (string, integer, boolean, enum)</typeparam>
         public static T GetData<T>(this DataRow data, string columnName, T defaultValue)
         {
-            // No ContainsData check here: a missing column, DBNull or a failed conversion all land
-            // in the catch and return defaultValue.
+            // No ContainsData check here: a missing column or a failed conversion lands in the
+            // catch and returns defaultValue; DBNull returns it too.
             try
             {
                 object res = data[columnName];
+                if (res is DBNull)
+                    return defaultValue;
                 object result;
                 // Enum values are parsed by name or number from the value's text, ignoring case;
                 // any other T receives ToString().

@@ -75,8 +75,10 @@ namespace Dortetia.Common.Shared
         {
             try
             {
-                RegistryKey hKey = Registry.CurrentUser.CreateSubKey(baseKey);
-                hKey.SetValue(key, content);
+                using (RegistryKey hKey = Registry.CurrentUser.CreateSubKey(baseKey))
+                {
+                    hKey.SetValue(key, content);
+                }
             }
             catch (Exception)
             { }
@@ -90,8 +92,10 @@ namespace Dortetia.Common.Shared
         {
             try
             {
-                RegistryKey hKey = Registry.CurrentUser.OpenSubKey(baseKey);
-                return hKey.GetValue(key).ToString();
+                using (RegistryKey hKey = Registry.CurrentUser.OpenSubKey(baseKey))
+                {
+                    return hKey.GetValue(key).ToString();
+                }
             }
             catch (Exception)
             {
