@@ -89,7 +89,7 @@ namespace CommonLib.Generics
 		public static int LogicalToDeviceUnits(int pixel)
 		{
 			float currDpiFactor = (float)CurrentDpi / 96;
-			return (int)((float)pixel * currDpiFactor);
+			return (int)(pixel * currDpiFactor);
 		}
 
         public static bool IsOn4kScreen

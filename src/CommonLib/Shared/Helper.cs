@@ -383,13 +383,12 @@ namespace CommonLib.Shared
             {
                 // BaseDirectory is the application folder; its root is the drive, e.g. "C:\".
                 DirectoryInfo p = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-                var drive = new DriveInfo(p.Root.FullName);
-                return drive;
+                return new DriveInfo(p.Root.FullName);
             }
             catch(Exception ex)
             {
                 Log.Warn("GetDriveOfRunningApplication",ex);
-                CommonLib.Generics.Logging.LogMessage((object)ex);
+                CommonLib.Generics.Logging.LogMessage(ex);
             }
             // Null is returned only after an exception, so callers must check for it.
             return null;

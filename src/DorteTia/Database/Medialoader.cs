@@ -10,8 +10,7 @@ namespace Dortetia.Database
 
         public static string GetFullFilename(string a_filename)
         {
-            bool dummy;
-            return GetFullFilename(a_filename, out dummy);
+            return GetFullFilename(a_filename, out _);
         }
 
         private static string GetFullFilename(string a_filename, out bool isMissing) // inclusive #

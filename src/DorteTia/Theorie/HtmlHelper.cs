@@ -175,8 +175,7 @@ namespace Dortetia.Theorie
 
         private static string CorrectUrl(string a_url)
         {
-            string result = string.Empty;
-            result = a_url.Replace(@":\", @"$/");
+            string result = a_url.Replace(@":\", @"$/");
             result = @"file://127.0.0.1/" + result;
             result = result.Replace(@"\", @"/");
             return result;

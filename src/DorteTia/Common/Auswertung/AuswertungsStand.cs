@@ -31,7 +31,7 @@ namespace Dortetia.Common.Auswertung
                 if (MaxPunkte == 0)
                     return 0;
                 // Rounded to one decimal: 7 of 12 points gives 58.3.
-                return Math.Round((100 / (double)MaxPunkte * (double)ErreichtePunkte), 1);
+                return Math.Round(100 / (double)MaxPunkte * ErreichtePunkte, 1);
             }
         }
 
